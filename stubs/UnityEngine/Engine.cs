@@ -37,8 +37,13 @@ namespace UnityEngine
 			public double due;
 		}
 
-		/// <summary>True while a coroutine, a delayed Destroy or a scene load is pending.</summary>
-		public static bool busy { get { return routines.Count > 0 || destroys.Count > 0 || levelToLoad != null; } }
+		/// <summary>
+		/// True while a Start, a coroutine, a delayed Destroy or a scene load is pending.
+		/// </summary>
+		public static bool busy
+		{
+			get { return routines.Count > 0 || destroys.Count > 0 || levelToLoad != null || behaviours.Any(b => !b.started && Live(b)); }
+		}
 
 		/// <summary>Destroys every object and forgets all pending work, as at a new run.</summary>
 		public static void Reset()
@@ -91,6 +96,7 @@ namespace UnityEngine
 				Application.loadedLevelName = level;
 				scenes[level]();
 			}
+			routines.RemoveAll(r => r.owner.destroyed);
 		}
 
 		internal static void Resume(Routine r)
