@@ -46,12 +46,24 @@ public static class Program
 
 	/// <summary>
 	/// Runs at least one frame, then until the time has passed or, with untilIdle, nothing is
-	/// scheduled any more.
+	/// scheduled any more. Each win that lights tiles, and each coin shower, is printed as it
+	/// comes.
 	/// </summary>
 	public static void Run(double seconds, bool untilIdle)
 	{
 		double end = Time.time + seconds - 1e-3;
-		do Engine.Frame();
+		bool lit = false;
+		int coins = 0;
+		do
+		{
+			Engine.Frame();
+			bool litNow = Object.FindObjectsOfType<Tile>().Any(t => t.choiceFrame.activeSelf);
+			if (litNow && !lit) Console.Write("-- win --\n" + Texts() + Reels());
+			int coinsNow = Object.FindObjectsOfType<DelayDestroy>().Length;
+			if (coinsNow > 0 && coins == 0) Console.WriteLine("-- " + coinsNow + " coins fall --");
+			lit = litNow;
+			coins = coinsNow;
+		}
 		while (!Engine.quit && Time.time < end && (!untilIdle || Engine.busy));
 	}
 
@@ -71,20 +83,7 @@ public static class Program
 	/// </summary>
 	public static string Show()
 	{
-		var screen = new StringBuilder("== " + Application.loadedLevelName + " ==\n");
-		foreach (UILabel label in Object.FindObjectsOfType<UILabel>().Where(l => l.enabled))
-		{
-			screen.AppendLine(label.name + ": " + label.text);
-		}
-		foreach (TextMesh text in Object.FindObjectsOfType<TextMesh>())
-		{
-			screen.AppendLine(text.name + ": " + text.text);
-		}
-		Line[] lines = Object.FindObjectsOfType<Line>();
-		for (int row = 2; row <= 4 && lines.Length == 5; row++)
-		{
-			screen.AppendLine("reels: " + string.Concat(lines.Select(l => Cell(l.items[row]))));
-		}
+		var screen = new StringBuilder("== " + Application.loadedLevelName + " ==\n" + Texts() + Reels());
 		screen.AppendLine("volume: " + AudioListener.volume.ToString(CultureInfo.InvariantCulture));
 		screen.AppendLine("buttons: " + string.Join(" ", Object.FindObjectsOfType<UIButton>().Select(b => b.name)));
 		IEnumerable<UI2DSprite> pictures = Object.FindObjectsOfType<UI2DSprite>()
@@ -93,6 +92,20 @@ public static class Program
 		screen.AppendLine("sounds: " + Counted(Engine.soundsPlayed));
 		Engine.soundsPlayed.Clear();
 		return screen.ToString();
+	}
+
+	static string Texts()
+	{
+		IEnumerable<string> labels = Object.FindObjectsOfType<UILabel>().Where(l => l.enabled).Select(l => l.name + ": " + l.text);
+		IEnumerable<string> texts = Object.FindObjectsOfType<TextMesh>().Select(t => t.name + ": " + t.text);
+		return string.Concat(labels.Concat(texts).Select(l => l + "\n"));
+	}
+
+	static string Reels()
+	{
+		Line[] lines = Object.FindObjectsOfType<Line>();
+		if (lines.Length != 5) return "";
+		return string.Concat(Enumerable.Range(2, 3).Select(row => "reels: " + string.Concat(lines.Select(l => Cell(l.items[row]))) + "\n"));
 	}
 
 	static string Cell(Tile tile)
