@@ -24,22 +24,20 @@ public static class Program
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			string command = words.Length > 0 ? words[0] : "";
 			string argument = words.Length > 1 ? words[1] : "";
-			if (words.Length == 0) continue;
-			if (words[0] == "click" && !Click(argument)) Console.WriteLine("nothing to click: " + argument);
-			else if (words[0] == "key" && Enum.TryParse(argument, out KeyCode key)) Engine.PressKey(key);
-			else if (words[0] == "wait" && double.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
+			double seconds = bound;
+			if (command == "click")
 			{
-				Run(seconds, false);
-				Console.Write(Show());
-				continue;
+				if (!Click(argument)) Console.WriteLine("nothing to click: " + argument);
 			}
-			else if (words[0] != "click")
+			else if (command == "key" && Enum.TryParse(argument, out KeyCode key)) Engine.PressKey(key);
+			else if (command != "wait" || !double.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 			{
 				Console.WriteLine("commands: click NAME, key Return, key Escape, wait SECONDS");
 				continue;
 			}
-			Run(bound, true);
+			Run(seconds, command != "wait");
 			Console.Write(Show());
 		}
 	}
