@@ -6,7 +6,8 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static readonly string[] symbols = { "WD", "M1", "M2", "M3", "M4", "A", "K", "Q", "J", "C1", "C2" };
+	/// <summary>The names of the PayData symbols, in their order.</summary>
+	public static readonly string[] symbols = { "WD", "M1", "M2", "M3", "M4", "A", "K", "Q", "J", "C1", "C2" };
 	static readonly string[] topEnglish = { "good luck", "win", "scatter pay", "free spins bonus" };
 	static readonly string[] topRussian = { "УДАЧИ!", "Выплата по игре", "Скаттер выплата", "Бонус бесплатных спинов" };
 

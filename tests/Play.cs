@@ -16,7 +16,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 static class Play
 {
-	static readonly string[] symbols = { "WD", "M1", "M2", "M3", "M4", "A", "K", "Q", "J", "C1", "C2" };
 	public static StringWriter log;
 
 	public static void Start(string scene, int seed = 1, Action setUp = null, double seconds = Program.bound)
@@ -73,7 +72,7 @@ static class Play
 	public static string[] Window()
 	{
 		Line[] lines = Object.FindObjectsOfType<Line>();
-		return Enumerable.Range(2, 3).Select(r => string.Join(" ", lines.Select(l => symbols[l.items[r].GetTileType()]))).ToArray();
+		return Enumerable.Range(2, 3).Select(r => string.Join(" ", lines.Select(l => Scenes.symbols[l.items[r].GetTileType()]))).ToArray();
 	}
 
 	/// <summary>Lays the symbols of three rows ("M1 K Q J A/...") on the window.</summary>
@@ -83,7 +82,7 @@ static class Play
 		string[][] grid = rows.Split('/').Select(r => r.Split(' ')).ToArray();
 		for (int row = 0; row < 3; row++)
 		{
-			for (int reel = 0; reel < 5; reel++) lines[reel].items[2 + row].SetTileType(Array.IndexOf(symbols, grid[row][reel]));
+			for (int reel = 0; reel < 5; reel++) lines[reel].items[2 + row].SetTileType(Array.IndexOf(Scenes.symbols, grid[row][reel]));
 		}
 	}
 
