@@ -8,7 +8,6 @@ namespace UnityEngine
 
 	public record struct Vector3(float x, float y, float z)
 	{
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
@@ -40,15 +39,15 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public bool isPlaying { get; private set; }
+		bool playing;
 
 		public void Play()
 		{
-			isPlaying = true;
+			playing = true;
 			Engine.soundsPlayed.Add(name);
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop() { playing = false; }
 	}
 
 	public static class AudioListener
