@@ -42,7 +42,12 @@ public class Tile : MonoBehaviour
 	/// </summary>
 	public void MoveTo(int row)
 	{
-		transform.localPosition = Vector3.forward * (float)row * height;
+		transform.localPosition = RowPosition(row);
+	}
+
+	private Vector3 RowPosition(int row)
+	{
+		return Vector3.forward * (float)row * height;
 	}
 
 	/// <summary>
@@ -50,7 +55,7 @@ public class Tile : MonoBehaviour
 	/// </summary>
 	public void TweenMoveTo(int row, bool isLinear)
 	{
-		TweenParms parms = new TweenParms().Prop("localPosition", Vector3.forward * (float)row * height)
+		TweenParms parms = new TweenParms().Prop("localPosition", RowPosition(row))
 			.Ease(isLinear ? EaseType.Linear : EaseType.EaseOutBack);
 		HOTween.To(transform, rollSpeed, parms);
 	}
