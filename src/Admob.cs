@@ -17,6 +17,10 @@ public static class AdMob
 		// The banner has to be requested first; Show acts on the new bannerView.
 		RequestBanner();
 		bannerView.Show ();
+		// Requested ahead, so it has loaded by the time ShowSplashAd or ShowInterstitial shows it;
+		// one still loaded is kept for the next show.
+		if (interstitial == null || !interstitial.IsLoaded())
+			RequestInterstitial();
 	}
 
 	static void Update()
@@ -26,6 +30,8 @@ public static class AdMob
 	public static void RequestBanner()
 	{
 		string bannerId = "ca-app-pub-0000000000000000/0000000000";
+		if (bannerView != null)
+			bannerView.Destroy ();
 		bannerView = new BannerView(bannerId, AdSize.SmartBanner, AdPosition.TopRight);
 		bannerView.LoadAd(createAdRequest());
 	}
@@ -33,6 +39,8 @@ public static class AdMob
 	public static void RequestInterstitial()
 	{
 		string adUnitId = "ca-app-pub-0000000000000000/1111111111";
+		if (interstitial != null)
+			interstitial.Destroy ();
 		interstitial = new InterstitialAd(adUnitId);
 		interstitial.LoadAd(createAdRequest());
 	}
@@ -49,7 +57,6 @@ public static class AdMob
 	public static void ShowSplashAd()
 	{
 		bannerView.Hide ();
-		RequestInterstitial();
 		ShowInterstitial ();
 	}
 

@@ -63,6 +63,8 @@ public class CardGame : MonoBehaviour
 			SelectCardSprite.SetActive (true);
 			if (--DoubleUpGamesIterations < 0)
 			{
+				SelectCardSprite.SetActive (false);
+				EnablePlayerCards (false);
 				AdMob.ShowSplashAd ();
 				GameOverSprite.SetActive (true);
 				PlayerWin (false);

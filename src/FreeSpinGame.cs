@@ -61,6 +61,7 @@ public class FreeSpinGame : MonoBehaviour {
 		// Holds the splash for 2.2 s before the first spin starts.
 		StartCoroutine (slotEngine.DelayAction(2.2f, delegate {
 			splashTable.SetActive(false);
+			SetFreeSpins (SlotMemory.memory.freeSpinLeft = SlotMemory.memory.freeSpinLeft - 1);
 			Spin();
 		}));		
 	}
@@ -97,7 +98,6 @@ public class FreeSpinGame : MonoBehaviour {
 	private void ExitFreeSpins() {
 		SlotMemory.memory.credits += SlotMemory.memory.winCredits;
 
-		AdMob.RequestInterstitial();
 		AdMob.ShowInterstitial();
 		Application.LoadLevel("Game3");
 	}
@@ -183,14 +183,14 @@ public class FreeSpinGame : MonoBehaviour {
 		if (PayData.c2FreeSpinsInitiation[C2] > 0)
 		{
 			FreeSpinStart.Play ();
+			// Spins are added when the scatters land, so AutoPlayAutoStart plays them here.
+			SlotMemory.memory.freeSpinLeft += PayData.c2FreeSpinsInitiation[C2];
+			// Caps spins played plus spins left at 300 for this scene. With 295 played, the
+			// most left becomes 5.
+			if (SlotMemory.memory.freeSpinLeft + allreadyFreeSpined > 300) {
+				SlotMemory.memory.freeSpinLeft = 300 - allreadyFreeSpined;
+			}
 			StartCoroutine (slotEngine.DelayAction(2.2f, delegate {
-				// Spins are added after the delay, not when the scatters land.
-				SlotMemory.memory.freeSpinLeft += PayData.c2FreeSpinsInitiation[C2];
-				// Caps spins played plus spins left at 300 for this scene. With 295 played, the
-				// most left becomes 5.
-				if (SlotMemory.memory.freeSpinLeft + allreadyFreeSpined > 300) {
-					SlotMemory.memory.freeSpinLeft = 300 - allreadyFreeSpined;
-				}
 				SetFreeSpins(SlotMemory.memory.freeSpinLeft);		
 			}));
 			SetTopLabelState("" + "Скаттер выплата " + PayData.c2FreeSpinsInitiation[C2].ToString ("#,##0") , false, 1);

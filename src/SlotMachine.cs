@@ -234,7 +234,7 @@ public class SlotMachine : MonoBehaviour
         SetWin(TotalScore * SlotMemory.memory.currentBet);
 
         doubleButton.SetActive(TotalScore > 0);
-        CoinDrop(TotalScore);
+        CoinDrop(TotalScore * SlotMemory.memory.currentBet);
         if (isC1 > 0)
         {
             c1Sound.Play();
@@ -265,7 +265,6 @@ public class SlotMachine : MonoBehaviour
             ShaderShow(true);
             freeSpinStartSound.Play();
             // The free spins are added only after 2.2 s, just before the scene changes.
-            // AutoPlayAutoStart below therefore still sees the old freeSpinLeft.
             StartCoroutine(slotEngine.DelayAction(2.2f,
                 () =>
                 {
@@ -285,7 +284,12 @@ public class SlotMachine : MonoBehaviour
                 {
                     FM.DarkAllTiles(false);
                 }));
-        AutoPlayAutoStart();
+        // No auto spin when free spins are won: it would take a stake in the frame the scene
+        // changes.
+        if (FreeSpins == 0)
+        {
+            AutoPlayAutoStart();
+        }
 
     }
 

@@ -100,6 +100,7 @@ public class CardGameTests
 		Assert.False(Shown("GameOverSprite"));
 		game.ClickStartDoubleUpGame();
 		Assert.True(Shown("GameOverSprite") && Shown("GetWinButton"));
-		Assert.False(Shown("DoubleUpButton") || Shown("ExitButton"));
+		Assert.False(Shown("DoubleUpButton") || Shown("ExitButton") || Shown("SelectCardSprite"));
+		Assert.False(Play.Get<UIButton>("CardButton1").enabled);
 	}
 }

@@ -27,7 +27,7 @@ public class FreeSpinGameTests
 		Play.Until(() => GameObject.Find("congratulationSpriteCredits") != null);
 		int win = SlotMemory.memory.winCredits;
 		Assert.Equal(("0", win.ToString(), win.ToString("#,##0")), (Play.Text("FreeSpinLeft"), Play.Text("congratulationNumber"), Play.Text("winLabel")));
-		Assert.Equal(10, Engine.soundsPlayed.Count(s => s == "stopSound"));
+		Assert.Equal(5, Engine.soundsPlayed.Count(s => s == "stopSound"));
 		Program.Run(Program.bound, true);
 		Assert.Equal(("Game3", 1000 + win), (Application.loadedLevelName, SlotMemory.memory.credits));
 		Assert.Contains("Ad: interstitial", Play.log.ToString());
@@ -57,6 +57,14 @@ public class FreeSpinGameTests
 		Assert.All(multipliers, m => Assert.InRange(m, 2, 5));
 		Assert.Equal(pay * product * 2, SlotMemory.memory.winCredits);
 		Assert.Equal(wilds > 0, GameObject.Find("multipleXtext")?.GetComponent<TextMesh>().text == product + "X");
+	}
+
+	[Fact]
+	public void SpinsWonOnTheLastSpinArePlayedInTheRound()
+	{
+		Play.Score(Open(0), "C2 C2 C2 K M3/M2 K M2 A M4/M3 Q M3 J M2");
+		Assert.Equal(10, SlotMemory.memory.freeSpinLeft);
+		Assert.Null(GameObject.Find("congratulationSpriteCredits"));
 	}
 
 	[Fact]

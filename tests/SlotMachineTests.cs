@@ -223,8 +223,13 @@ public class SlotMachineTests
 	[InlineData("C2 WD C2 K M3/M2 K M2 A M4/M3 Q M3 J M2", 0)]
 	public void ThreeFourOrFiveScattersInARunAwardTenFifteenOrFortyFreeSpins(string rows, int spins)
 	{
-		Play.Score(Open(), rows);
+		SlotMachine slot = Open();
+		slot.isAuto = true;
+		Play.Score(slot, rows);
+		int credits = SlotMemory.memory.credits;
 		Program.Run(2.25, false);
 		Assert.Equal((spins, spins > 0 ? "FreeSpinGame" : "Game3"), (SlotMemory.memory.freeSpinLeft, Application.loadedLevelName));
+		// Auto play spins again, taking the stake, only where no free spins were won.
+		Assert.Equal(spins > 0 ? credits : credits - 25, SlotMemory.memory.credits);
 	}
 }

@@ -36,6 +36,8 @@ namespace GoogleMobileAds.Api
 		public void Show() { client.ShowBannerView(); }
 
 		public void Hide() { client.HideBannerView(); }
+
+		public void Destroy() { client.DestroyBannerView(); }
 	}
 
 	public class InterstitialAd
@@ -49,6 +51,8 @@ namespace GoogleMobileAds.Api
 		public bool IsLoaded() { return client.IsLoaded(); }
 
 		public void Show() { client.ShowInterstitial(); }
+
+		public void Destroy() { client.DestroyInterstitial(); }
 	}
 }
 
