@@ -61,7 +61,6 @@ public class FreeSpinGame : MonoBehaviour {
 		// Holds the splash for 2.2 s before the first spin starts.
 		StartCoroutine (slotEngine.DelayAction(2.2f, delegate {
 			splashTable.SetActive(false);
-			SetFreeSpins (SlotMemory.memory.freeSpinLeft = SlotMemory.memory.freeSpinLeft - 1);
 			Spin();
 		}));		
 	}
@@ -267,8 +266,6 @@ public class FreeSpinGame : MonoBehaviour {
 	{
 	 	if (SlotMemory.memory.freeSpinLeft > 0) {
 			StartCoroutine (slotEngine.DelayAction(2.2f, delegate {
-				// The spin counter is decremented only when the next spin actually starts.
-				SetFreeSpins (SlotMemory.memory.freeSpinLeft = SlotMemory.memory.freeSpinLeft - 1);		
 				Spin ();
 			}));
 		}
@@ -284,6 +281,8 @@ public class FreeSpinGame : MonoBehaviour {
 	
 	private void Spin()
 	{
+		// The spin counter is decremented only when a spin, the first included, actually starts.
+		SetFreeSpins (SlotMemory.memory.freeSpinLeft = SlotMemory.memory.freeSpinLeft - 1);		
 		SetTopLabelState("УДАЧИ!",false,0);		
 		slotEngine.ClearChoice();
 		DoRoll();
