@@ -55,10 +55,9 @@ namespace Slotmatch
 			var bingo = bingoList.Where(p => p.Key == PayData.C2).OrderByDescending(p => p.Value.score).Select(p => new { p.Key, p.Value.score, p.Value.count, p.Value.leftToRight }).FirstOrDefault();
 			if (bingo == null) return 0;
 			
-			var leftToRight = bingo.leftToRight;
 			// A right-to-left run of count reels covers reels 5-count..4. For count 3 that is
 			// reels 2, 3 and 4.
-			var firstReel = leftToRight ? 0 : 5 - bingo.count;
+			var firstReel = bingo.leftToRight ? 0 : 5 - bingo.count;
 			for (int i = 0; i < bingo.count; i++)
 			{
 				Tile tile = this.GetTileinLine(bingo.Key, firstReel++);
@@ -106,8 +105,7 @@ namespace Slotmatch
 			var bingo = this.bingoList.OrderByDescending(p => p.Value.score).Select(p => new { p.Key, p.Value.score, p.Value.count, p.Value.leftToRight }).FirstOrDefault();
 			if (bingo == null) return 0;
 			tileType = bingo.Key;
-			var leftToRight = bingo.leftToRight;
-			var firstReel = leftToRight ? 0 : 5 - bingo.count;
+			var firstReel = bingo.leftToRight ? 0 : 5 - bingo.count;
 			// Dimming the board is reserved for runs of three or more reels.
 			if (bingo.count > 2)
 			{
@@ -232,10 +230,10 @@ namespace Slotmatch
 					int count = 0;
 					// Right to left walks reels 3 down to 1, so count is at most 3 in that
 					// direction.
-					int num2 = LeftToRight ? 1 : 3;
-					while (LeftToRight ? (num2 < 5) : (num2 > 0))
+					int reel = LeftToRight ? 1 : 3;
+					while (LeftToRight ? (reel < 5) : (reel > 0))
 					{
-						if (this.IsTileInLine(tileType, num2))
+						if (this.IsTileInLine(tileType, reel))
 						{
 							count++;
 						}
@@ -243,15 +241,15 @@ namespace Slotmatch
 						{
 							break;
 						}
-						num2 += LeftToRight ? 1 : -1;
+						reel += LeftToRight ? 1 : -1;
 					}
 					// count excludes the starting reel, which makes it the column index. Three
 					// matching reels give count 2, and for M1 that is 25.
-					int num3 = PayData.payTable[tileType, count];
-					if (num3 > 0)
+					int payOut = PayData.payTable[tileType, count];
+					if (payOut > 0)
 					{
-						result += num3;
-						this.bingoList.Add(tileType, new FindMatch.BingoCount(count + 1, LeftToRight, num3));
+						result += payOut;
+						this.bingoList.Add(tileType, new FindMatch.BingoCount(count + 1, LeftToRight, payOut));
 					}
 				}
 			}
