@@ -165,7 +165,6 @@ public class SlotMachine : MonoBehaviour
 
     public void ToggleRadioButtons()
     {
-        bool isPressed = true;
         // The bet is the object name after its first three characters, so "Bet10" gives 10.
         // SwitchRadioButtonBet relies on the same "Bet" + amount naming.
         int betValue = int.Parse(UIToggle.current.name.Substring(3)); //размер ставки это последняя часть имени объекта после "Bet"
@@ -174,7 +173,7 @@ public class SlotMachine : MonoBehaviour
         UILabel thisBetLabel = UIToggle.current.transform.FindChild("BetLabel").GetComponent<UILabel>();
         thisRadioButton.normalSprite2D = UIToggle.current.value ? thisRadioButton.pressedSprite2D : thisRadioButton.disabledSprite2D;
 
-        thisBetLabel.applyGradient = !(UIToggle.current.value == isPressed); //если выбранная кнопка определена, то отключаем градиент лейбла, иначе включаем
+        thisBetLabel.applyGradient = !UIToggle.current.value; //если выбранная кнопка определена, то отключаем градиент лейбла, иначе включаем
 
         if (UIToggle.current.value)
         {
@@ -204,38 +203,37 @@ public class SlotMachine : MonoBehaviour
         SetTopLabelState(string.Empty, true, 0);
         Slotmatch.FindMatch FM = slotEngine.FindMatch(baseY);
         FM.SaveLinesState();
-        int res = FM.highlightTiles();
+        int TotalScore = FM.highlightTiles();
 
         // Line wins are in bet units and are multiplied by currentBet when paid.
-        int TotalScore = res;
-        PlusMoney(res * SlotMemory.memory.currentBet);
+        PlusMoney(TotalScore * SlotMemory.memory.currentBet);
 
 
         // C1 scatter pays times betLines and then times currentBet, which makes it a multiple of
         // the total stake. C2 pays times currentBet only.
-        int isC1 = FM.highlightScatters(PayData.C1) * SlotMemory.memory.betLines;
-        if (isC1 > 0)
+        int scoreC1 = FM.highlightScatters(PayData.C1) * SlotMemory.memory.betLines;
+        if (scoreC1 > 0)
         {
-            SetTopLabelState("Скаттер выплата " + isC1.ToString("#,##0"), false, 2);
+            SetTopLabelState("Скаттер выплата " + scoreC1.ToString("#,##0"), false, 2);
         }
-        TotalScore += isC1;
-        PlusMoney(isC1 * SlotMemory.memory.currentBet);
+        TotalScore += scoreC1;
+        PlusMoney(scoreC1 * SlotMemory.memory.currentBet);
 
-        int isC2 = FM.highlightScatters(PayData.C2);
-        if (isC2 > 0)
+        int scoreC2 = FM.highlightScatters(PayData.C2);
+        if (scoreC2 > 0)
         {
             // When both scatters pay, this label shows the combined amount and replaces the C1
             // text.
-            SetTopLabelState("Скаттер выплата " + (isC2 + isC1).ToString("#,##0"), false, 2);
+            SetTopLabelState("Скаттер выплата " + (scoreC2 + scoreC1).ToString("#,##0"), false, 2);
         }
-        TotalScore += isC2;
-        PlusMoney(isC2 * SlotMemory.memory.currentBet);
+        TotalScore += scoreC2;
+        PlusMoney(scoreC2 * SlotMemory.memory.currentBet);
 
         SetWin(TotalScore * SlotMemory.memory.currentBet);
 
         doubleButton.SetActive(TotalScore > 0);
         CoinDrop(TotalScore * SlotMemory.memory.currentBet);
-        if (isC1 > 0)
+        if (scoreC1 > 0)
         {
             c1Sound.Play();
         }
@@ -247,17 +245,14 @@ public class SlotMachine : MonoBehaviour
         {
             cashSound.Play();
         }
-        if ((isC2 + isC1) == 0 && TotalScore > 0)
+        if ((scoreC2 + scoreC1) == 0 && TotalScore > 0)
         {
             SetTopLabelState("Выплата по игре " + TotalScore.ToString("#,##0"), false, 1);
         }
 
         // Three, four or five C2 tiles award 10, 15 or 40 free spins; any other count awards none.
-        int numOfFreeSpins = FM.HowManyTiles(PayData.C2);
-        int FreeSpins = 0;
-        if (numOfFreeSpins == 3) FreeSpins = 10;
-        if (numOfFreeSpins == 4) FreeSpins = 15;
-        if (numOfFreeSpins == 5) FreeSpins = 40;
+        int c2Count = FM.HowManyTiles(PayData.C2);
+        int FreeSpins = PayData.c2FreeSpinsInitiation[c2Count];
         FM.highlightScatterC2();
         longRollSound.Stop();
         if (FreeSpins > 0)
