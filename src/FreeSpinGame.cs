@@ -127,13 +127,12 @@ public class FreeSpinGame : MonoBehaviour {
 
 	public void ToggleRadioButtons()
 	{
-		bool boo = true;		
 		int bet = int.Parse(UIToggle.current.name.Substring(3));
-		UIButton flashButton = UIToggle.current.gameObject.GetComponent<UIButton>();
-		UILabel betNum = UIToggle.current.transform.FindChild("BetLabel").GetComponent<UILabel>();
+		UIButton thisRadioButton = UIToggle.current.gameObject.GetComponent<UIButton>();
+		UILabel thisBetLabel = UIToggle.current.transform.FindChild("BetLabel").GetComponent<UILabel>();
 
-		flashButton.normalSprite2D = UIToggle.current.value? flashButton.pressedSprite2D: flashButton.disabledSprite2D;
-		betNum.applyGradient = ! (UIToggle.current.value == boo);
+		thisRadioButton.normalSprite2D = UIToggle.current.value? thisRadioButton.pressedSprite2D: thisRadioButton.disabledSprite2D;
+		thisBetLabel.applyGradient = !UIToggle.current.value;
 
 		if (UIToggle.current.value) {
 			SlotMemory.memory.currentBet = bet;
@@ -177,13 +176,13 @@ public class FreeSpinGame : MonoBehaviour {
 	}
 
 	private void GetFreeSpins(Slotmatch.FindMatch FM) {
-		int C2 = FM.HowManyTiles(PayData.C2);
+		int c2Count = FM.HowManyTiles(PayData.C2);
 		FM.highlightScatterC2();
-		if (PayData.c2FreeSpinsInitiation[C2] > 0)
+		if (PayData.c2FreeSpinsInitiation[c2Count] > 0)
 		{
 			FreeSpinStart.Play ();
 			// Spins are added when the scatters land, so AutoPlayAutoStart plays them here.
-			SlotMemory.memory.freeSpinLeft += PayData.c2FreeSpinsInitiation[C2];
+			SlotMemory.memory.freeSpinLeft += PayData.c2FreeSpinsInitiation[c2Count];
 			// Caps spins played plus spins left at 300 for this scene. With 295 played, the
 			// most left becomes 5.
 			if (SlotMemory.memory.freeSpinLeft + allreadyFreeSpined > 300) {
@@ -192,7 +191,7 @@ public class FreeSpinGame : MonoBehaviour {
 			StartCoroutine (slotEngine.DelayAction(2.2f, delegate {
 				SetFreeSpins(SlotMemory.memory.freeSpinLeft);		
 			}));
-			SetTopLabelState("" + "Скаттер выплата " + PayData.c2FreeSpinsInitiation[C2].ToString ("#,##0") , false, 1);
+			SetTopLabelState("Скаттер выплата " + PayData.c2FreeSpinsInitiation[c2Count].ToString ("#,##0") , false, 1);
 		}
 	}
 
@@ -211,7 +210,7 @@ public class FreeSpinGame : MonoBehaviour {
 		}
 		if (scoreC2 + scoreC1 == 0 && totalScore > 0)
 		{
-			SetTopLabelState("" + "Скаттер выплата " + totalScore.ToString ("#,##0") , false, 1);
+			SetTopLabelState("Скаттер выплата " + totalScore.ToString ("#,##0") , false, 1);
 		}
 	}
 	
@@ -220,7 +219,7 @@ public class FreeSpinGame : MonoBehaviour {
 		int scoreC2 = FM.highlightScatters(PayData.C2);
 		if (scoreC2 > 0)
 		{
-			SetTopLabelState("" + "Скаттер выплата " + ((scoreC2 + scoreC1) * SlotMemory.memory.currentBet).ToString ("#,##0") , false, 1);
+			SetTopLabelState("Скаттер выплата " + ((scoreC2 + scoreC1) * SlotMemory.memory.currentBet).ToString ("#,##0") , false, 1);
 		}
 		return scoreC2;
 	}
@@ -231,7 +230,7 @@ public class FreeSpinGame : MonoBehaviour {
 		int scoreC1 = FM.highlightScatters(PayData.C1) * SlotMemory.memory.betLines;
 		if (scoreC1 > 0)
 		{
-			SetTopLabelState("" + "Скаттер выплата " + scoreC1.ToString ("#,##0") , false, 1);
+			SetTopLabelState("Скаттер выплата " + scoreC1.ToString ("#,##0") , false, 1);
 		}
 		return scoreC1;
 	}
@@ -282,7 +281,7 @@ public class FreeSpinGame : MonoBehaviour {
 	private void Spin()
 	{
 		// The spin counter is decremented only when a spin, the first included, actually starts.
-		SetFreeSpins (SlotMemory.memory.freeSpinLeft = SlotMemory.memory.freeSpinLeft - 1);		
+		SetFreeSpins (--SlotMemory.memory.freeSpinLeft);		
 		SetTopLabelState("УДАЧИ!",false,0);		
 		slotEngine.ClearChoice();
 		DoRoll();
