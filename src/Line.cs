@@ -26,7 +26,7 @@ public class Line : MonoBehaviour
 		}
 		tilesToMoveTo.Add(this.items[0]);
 		this.items[0].tileOrder = tileItemCounter++;
-		this.items[0].MoveTo(heightPosition++);
+		this.items[0].MoveTo(heightPosition);
 		// Reads the strip symbol at the current position, then advances it. The modulo wraps the
 		// strip endlessly.
 		this.items[0].SetTileType(this.reelSequence[this.lineNumber][this.lastTileSequencePosition++ % tileStripSize]);
@@ -64,22 +64,22 @@ public class Line : MonoBehaviour
 		for (int c = 0; c < 7; c++)
 		{
 
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(cellItemPrefab);
-			gameObject.name = "Tile" + (c + 1).ToString("000");
-			Transform transform = gameObject.transform;
-			Tile component = gameObject.GetComponent<Tile>();
-			component.height = cellSize.y;
-			component.rollSpeed = RollSpeed;
-			component.SetTileType(this.reelSequence[this.lineNumber][this.lastTileSequencePosition++ % tileStripSize]); // always changing
+			GameObject tileObject = UnityEngine.Object.Instantiate<GameObject>(cellItemPrefab);
+			tileObject.name = "Tile" + (c + 1).ToString("000");
+			Transform tileTransform = tileObject.transform;
+			Tile tile = tileObject.GetComponent<Tile>();
+			tile.height = cellSize.y;
+			tile.rollSpeed = RollSpeed;
+			tile.SetTileType(this.reelSequence[this.lineNumber][this.lastTileSequencePosition++ % tileStripSize]); // always changing
 			
-			component.lineScript = this;
-			this.items[c] = component;
-			component.tileOrder = c;
-			transform.parent = tf;
+			tile.lineScript = this;
+			this.items[c] = tile;
+			tile.tileOrder = c;
+			tileTransform.parent = tf;
 			// Tiles stack along local Z, one cell height apart.
-			transform.localPosition = Vector3.forward * (float)c * cellSize.y;
-			transform.localScale = cellScale;
-			transform.localRotation = Quaternion.identity;
+			tileTransform.localPosition = Vector3.forward * c * cellSize.y;
+			tileTransform.localScale = cellScale;
+			tileTransform.localRotation = Quaternion.identity;
 		}
 	}
 

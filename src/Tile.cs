@@ -47,7 +47,7 @@ public class Tile : MonoBehaviour
 
 	private Vector3 RowPosition(int row)
 	{
-		return Vector3.forward * (float)row * height;
+		return Vector3.forward * row * height;
 	}
 
 	/// <summary>
