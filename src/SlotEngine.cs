@@ -87,9 +87,9 @@ public class SlotEngine
     {
         foreach (Line line in lineList)
         {
-            foreach (Tile fruitItem in line.items)
+            foreach (Tile tile in line.items)
             {
-                fruitItem.UnSetChoice();
+                tile.UnSetChoice();
             }
         }
     }
@@ -181,23 +181,24 @@ public class SlotEngine
 
     /// <summary>
     /// Runs one step per call and then reschedules itself. While the count is above 1 it spins
-    /// (callback1). On the step where the count is 1 it stops the reel (callback3). callback2 fires
-    /// once, when the count drops to 1, one dTime before the stop. A count of 0 ends the chain.
+    /// (rollCallback). On the step where the count is 1 it stops the reel (stopCallback).
+    /// lastStepCallback fires once, when the count drops to 1, one dTime before the stop. A count
+    /// of 0 ends the chain.
     /// </summary>
-    private IEnumerator RepeatAction(Line line, float dTime, Action callback1, Action callback2, Action callback3)
+    private IEnumerator RepeatAction(Line line, float dTime, Action rollCallback, Action lastStepCallback, Action stopCallback)
     {
 
         if (line.currentRollCount > 1)
         {
-            callback1();
+            rollCallback();
         }
-        else { callback3(); }
+        else { stopCallback(); }
         if (--line.currentRollCount > 0)
         {
             if (line.currentRollCount == 1)
-            { callback2(); }
+            { lastStepCallback(); }
             yield return new WaitForSeconds(dTime);
-            parentClass.StartCoroutine(RepeatAction(line, dTime, callback1, callback2, callback3));
+            parentClass.StartCoroutine(RepeatAction(line, dTime, rollCallback, lastStepCallback, stopCallback));
         }
     }
 
