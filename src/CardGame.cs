@@ -73,9 +73,9 @@ public class CardGame : MonoBehaviour
 		}
 	}
 
-	void SetMoneyLabel (int tweenMoney)
+	void SetMoneyLabel (int money)
 	{
-		moneyLabel.text = tweenMoney.ToString ("#,##0");
+		moneyLabel.text = money.ToString ("#,##0");
 	}
 
 	void InitializeLabels ()
@@ -155,11 +155,11 @@ public class CardGame : MonoBehaviour
 		}
 	}
 
-	void ShowGamerlabel (UIButton r, bool isActive)
+	void ShowGamerlabel (UIButton card, bool isActive)
 	{
 		PlayerSprite.SetActive (true);
 		// Subtracting Vector3.down raises the marker 0.3 units above the picked card.
-		PlayerSprite.transform.position = r.transform.position - Vector3.down * 0.3f;
+		PlayerSprite.transform.position = card.transform.position - Vector3.down * 0.3f;
 	}
 
 	void EnablePlayerCards (bool isEnabled)
